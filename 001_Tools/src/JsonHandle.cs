@@ -336,5 +336,19 @@ namespace Tools
             return true;
         }
 
+        /// <summary>
+        /// Parses the text through TryParse and throws a bare Exception when it fails.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static JObject ToJObject(this string strJson)
+        {
+            JObject joJson;
+            if (JsonHandle.TryParse(strJson, out joJson))
+            {
+                return joJson;
+            }
+            throw (new Exception());
+        }
+
     }
 }
