@@ -9,7 +9,7 @@ namespace Tools.Tests
     /// </summary>
     public class ComputerTests
     {
-        private static string LayOut(params string[] arFiles)
+        private static void LayOut(params string[] arFiles)
         {
             string strRoot = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             for (int i = 0; i < arFiles.Length; i += 2)
@@ -19,7 +19,6 @@ namespace Tools.Tests
                 File.WriteAllText(strFile, arFiles[i + 1]);
             }
             Environment.SetEnvironmentVariable("WMI_SYS_ROOT", strRoot);
-            return strRoot;
         }
 
         [Fact]
