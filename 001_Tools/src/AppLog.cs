@@ -31,7 +31,7 @@ namespace Tools
 
         /// <summary>
         /// This recursively deletes files older than six months whose attributes are exactly
-        /// Archive. It then removes subfolders left with no files. Every error is ignored.
+        /// Archive. It then removes subfolders left empty. Every error is ignored.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void Cleanup(string strFolder)
@@ -48,8 +48,8 @@ namespace Tools
                 foreach (DirectoryInfo di2 in dis)
                 {
                     Cleanup(di2.FullName);
-                    // This checks files only. A folder holding only subfolders is never deleted.
-                    if (di2.GetFiles().Length < 1)
+                    // A folder still holding files or subfolders is kept.
+                    if (di2.GetFileSystemInfos().Length < 1)
                     {
                         di2.Delete();
                     }

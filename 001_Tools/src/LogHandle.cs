@@ -109,7 +109,7 @@ namespace Tools
             {
                 NLogTarget nt = new NLogTarget();
                 // Each date gets its own subfolder.
-                nt.FileName = Path.Combine(m_strLogsDirectory, @"${longdate:cached=true}\", strLogFile);
+                nt.FileName = Path.Combine(m_strLogsDirectory, @"${shortdate}\", strLogFile);
                 if (m_blnEncode.Equals(true))
                 {
                     nt.Encode = true;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Security.Cryptography;
 using System.Text;
 using NLog;
 using NLog.Config;
@@ -13,7 +14,7 @@ namespace Tools
     /// <summary>
     /// Writes a line per event (time, level, formatted message) to the file that FileName renders.
     /// Plain files are appended to. An encoded file is written anew on every event, so it always
-    /// holds one encrypted stream of all that this target wrote to it.
+    /// holds one encrypted stream of what it held before and all that this target wrote to it.
     /// </summary>
     public class NLogTarget : TargetWithLayout
     {
@@ -130,6 +131,14 @@ namespace Tools
             if (!m_dyWritten.TryGetValue(strFile, out sbWritten))
             {
                 sbWritten = m_dyWritten[strFile] = new StringBuilder();
+                // A file that an earlier run left for the same date is read back, so its lines stay.
+                if (File.Exists(strFile))
+                {
+                    using (CryptoStream csDecode = new CryptoStream(File.OpenRead(strFile), new DESCryptoServiceProvider().CreateDecryptor(WebConfig.FileKey, WebConfig.FileIV), CryptoStreamMode.Read))
+                    {
+                        sbWritten.Append(new StreamReader(csDecode, Encoding.UTF8).ReadToEnd());
+                    }
+                }
             }
             sbWritten.Append(strLine);
             File.WriteAllBytes(strFile, (byte[])m_miEncode.Invoke(null, new object[] { Encoding.UTF8.GetBytes(sbWritten.ToString()) }));

@@ -25,11 +25,11 @@ namespace Tools
             {
                 rkFips = Registry.LocalMachine.CreateSubKey(@"System\CurrentControlSet\Control\Lsa\FipsAlgorithmPolicy");
             }
-            // The boxed value is compared with the int 0, so only a DWORD 0 or a missing value is
-            // changed.
-            if (rkFips.GetValue("Enabled", 0).Equals(0))
+            // The boxed value is compared with the int 1, so only a DWORD 1 is changed: the policy
+            // is turned off.
+            if (rkFips.GetValue("Enabled", 0).Equals(Constant.IntOne))
             {
-                rkFips.SetValue("Enabled", Constant.IntOne);
+                rkFips.SetValue("Enabled", 0);
             }
             rkFips.Close();
         }
@@ -44,7 +44,7 @@ namespace Tools
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void AddAutoRun()
         {
-            // The FIPS policy is set before the Run entry is written.
+            // The FIPS policy is turned off before the Run entry is written.
             RegistryHandle.FipsAlgorithmPolicyEnabled();
 
             string file = FileHandle.GetFile(Constant.ExeFile, false);

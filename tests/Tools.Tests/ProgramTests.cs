@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using Microsoft.Win32;
 using Xunit;
@@ -88,14 +89,16 @@ namespace Tools.Tests
             string strLog = File.ReadAllText(strFile);
             Assert.Contains("Info$Job.Log$" + strText, strLog);
             Assert.Contains("Exception$Job.Exception$System.InvalidOperationException: " + strText, strLog);
-            DateTime dtFolder;
-            Assert.True(DateTime.TryParse(Path.GetFileName(Path.GetDirectoryName(strFile)), out dtFolder));
+            Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), Path.GetFileName(Path.GetDirectoryName(strFile)));
         }
 
         [Fact]
         public void EncryptedLogHoldsNoPlainTextAndDecodes()
         {
             string strDirectory = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            // An earlier run's log for today.
+            Directory.CreateDirectory(Path.Combine(strDirectory, DateTime.Now.ToString("yyyy-MM-dd")));
+            File.WriteAllBytes(Path.Combine(strDirectory, DateTime.Now.ToString("yyyy-MM-dd"), "Encoded" + Constant.ExtensionLog), EncodeProvider.Encode(Encoding.UTF8.GetBytes("earlier secret" + Constant.NewLine)));
             LogHandle lhLog = new LogHandle(strDirectory);
             lhLog.Encode = true;
             lhLog.Log("Encoded", "Job.First", "first secret");
@@ -107,9 +110,10 @@ namespace Tools.Tests
 
             LogDecode.Decode(strFile, strFile + ".txt");
             string[] arLines = File.ReadAllLines(strFile + ".txt");
-            Assert.Equal(2, arLines.Length);
-            Assert.EndsWith("Info Info$Job.First$first secret", arLines[0]);
-            Assert.EndsWith("Info Info$Job.Second$second secret", arLines[1]);
+            Assert.Equal(3, arLines.Length);
+            Assert.Equal("earlier secret", arLines[0]);
+            Assert.EndsWith("Info Info$Job.First$first secret", arLines[1]);
+            Assert.EndsWith("Info Info$Job.Second$second secret", arLines[2]);
             Directory.Delete(strDirectory, true);
         }
 
@@ -138,11 +142,16 @@ namespace Tools.Tests
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
             string strRun = @"Software\Microsoft\Windows\CurrentVersion\Run";
             Registry.LocalMachine.CreateSubKey(strRun).Close();
+            string strFips = @"System\CurrentControlSet\Control\Lsa\FipsAlgorithmPolicy";
+            using (RegistryKey rkFips = Registry.LocalMachine.CreateSubKey(strFips))
+            {
+                rkFips.SetValue("Enabled", 1);
+            }
             string strExe = typeof(ProgramTests).Assembly.Location;
 
             AppDomain adProgram = AppDomain.CreateDomain("Program", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
             adProgram.ExecuteAssembly(strExe, new string[] { "add" });
-            Assert.Equal(1, GetValue(@"System\CurrentControlSet\Control\Lsa\FipsAlgorithmPolicy", "Enabled"));
+            Assert.Equal(0, GetValue(strFips, "Enabled"));
             Assert.Equal(strExe, GetValue(strRun, "Tools.Tests"));
 
             adProgram.ExecuteAssembly(strExe, new string[] { "remove" });
