@@ -97,8 +97,8 @@ namespace Tools.Tests
         {
             string strDirectory = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             // An earlier run's log for today.
-            Directory.CreateDirectory(Path.Combine(strDirectory, DateTime.Now.ToString("yyyy-MM-dd")));
-            File.WriteAllBytes(Path.Combine(strDirectory, DateTime.Now.ToString("yyyy-MM-dd"), "Encoded" + Constant.ExtensionLog), EncodeProvider.Encode(Encoding.UTF8.GetBytes("earlier secret" + Constant.NewLine)));
+            string strToday = Directory.CreateDirectory(Path.Combine(strDirectory, DateTime.Now.ToString("yyyy-MM-dd"))).FullName;
+            File.WriteAllBytes(Path.Combine(strToday, "Encoded" + Constant.ExtensionLog), EncodeProvider.Encode(Encoding.UTF8.GetBytes("earlier secret" + Constant.NewLine)));
             LogHandle lhLog = new LogHandle(strDirectory);
             lhLog.Encode = true;
             lhLog.Log("Encoded", "Job.First", "first secret");
