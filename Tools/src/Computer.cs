@@ -20,23 +20,23 @@ namespace Tools
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetMacAddress()
         {
-            ManagementClass McAd = new ManagementClass("Win32_NetworkAdapterConfiguration");
-            ManagementObjectCollection Moc = McAd.GetInstances();
-            String mac = String.Empty;
+            ManagementClass mcAdapter = new ManagementClass("Win32_NetworkAdapterConfiguration");
+            ManagementObjectCollection mocAdapters = mcAdapter.GetInstances();
+            String strMac = String.Empty;
             // The result follows WMI's enumeration order. An empty string is returned if no
             // adapter has a MAC.
-            foreach (ManagementObject Mo in Moc)
+            foreach (ManagementObject moAdapter in mocAdapters)
             {
-                if (Mo["MacAddress"] == null)
+                if (moAdapter["MacAddress"] == null)
                 {
                     continue;
                 }
                 //获得MAC
-                mac = Mo["MacAddress"].ToString();
+                strMac = moAdapter["MacAddress"].ToString();
                 break;  //直接获取第一个网卡的MAC地址
             }
 
-            return mac;
+            return strMac;
         }
     }
 }
