@@ -51,13 +51,12 @@ namespace Tools
         {
             this.m_dySentence = new Dictionary<string, string>();
 
-            // ToJObject is not shown here. A file that fails to read or parse throws during
-            // construction.
-            JObject joJSON = File.ReadAllText(m_strLangFile).ToJObject();
-            foreach (var item in joJSON)
+            // A file that fails to read or parse throws during construction.
+            JObject joJson = File.ReadAllText(m_strLangFile).ToJObject();
+            foreach (var item in joJson)
             {
-                // On a repeated key, the later assignment overwrites the earlier one. Values that
-                // are not strings are stored as their JSON text.
+                // A key repeated in the file keeps its first value, as ToJObject parses it. Values
+                // that are not strings are stored as their JSON text.
                 this.m_dySentence[item.Key] = item.Value.ToString();
             }
         }
@@ -71,5 +70,5 @@ namespace Tools
         }
 
         #endregion
-}
+    }
 }
