@@ -47,21 +47,19 @@ namespace Tools
         public static byte[] StringToArByte(string strString)
         {
             // Encoding.Default is the system ANSI code page, so the bytes depend on the machine.
-            return System.Text.Encoding.Default.GetBytes(strString);
+            return Encoding.Default.GetBytes(strString);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] CharToArByte(char cChar)
         {
             // Characters above 255 throw OverflowException.
-            byte[] bts = new byte[1] { Convert.ToByte(cChar) };
-            return bts;
+            return new byte[1] { Convert.ToByte(cChar) };
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] LongToArByte(long lonLong)
         {
             // The result is big-endian. For example, 1 gives eight bytes ending in 01.
-            byte[] arByte = System.BitConverter.GetBytes(System.Net.IPAddress.HostToNetworkOrder(lonLong));
-            return arByte;
+            return BitConverter.GetBytes(System.Net.IPAddress.HostToNetworkOrder(lonLong));
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static long BytesToLong(byte[] arByte)

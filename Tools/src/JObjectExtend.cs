@@ -349,7 +349,7 @@ namespace Tools
 
         #endregion
 
-        #region JArray
+        #region JArray Search
 
         /// <summary>
         /// This compares each element's ToString text. Nested objects or arrays are compared as
@@ -358,7 +358,7 @@ namespace Tools
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool ExistString(this JArray jaDomain, string strValue, StringComparison sc)
         {
-            return jaDomain.Where(m => m.ToString().Equals(strValue, sc)).Count() > 0 ? true : false;
+            return jaDomain.Where(m => m.ToString().Equals(strValue, sc)).Count() > 0;
         }
 
         /// <summary>
@@ -368,7 +368,7 @@ namespace Tools
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool ExistVersion(this JArray jaVersions, Version vVersions)
         {
-            return jaVersions.Where(m => VersionHandle.Parse(m.ToString()) == vVersions).Count() > 0 ? true : false;
+            return jaVersions.Where(m => VersionHandle.Parse(m.ToString()) == vVersions).Count() > 0;
         }
 
         #endregion

@@ -97,7 +97,7 @@ namespace Tools
         {
             // An empty model name writes to "All". When unencoded, the extension becomes the
             // temp-log extension, so plain and encrypted logs stay apart.
-            string strLogFile = (string.IsNullOrEmpty(strModel) != true ? strModel : "All") + Constant.ExtensionLog;
+            string strLogFile = (!string.IsNullOrEmpty(strModel) ? strModel : "All") + Constant.ExtensionLog;
             if (m_blnEncode.Equals(false))
             {
                 strLogFile = Path.ChangeExtension(strLogFile, Constant.ExtensionLogTemp);
