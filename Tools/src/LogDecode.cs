@@ -21,10 +21,7 @@ namespace Tools
             {
                 using (FileStream fsDecode = File.Create(strDecodeFile))
                 {
-                    DESCryptoServiceProvider desSP = new DESCryptoServiceProvider();
-                    desSP.Key = WebConfig.FileKey;
-                    desSP.IV = WebConfig.FileIV;
-                    using (CryptoStream csDecode = new CryptoStream(fsEncode, desSP.CreateDecryptor(), CryptoStreamMode.Read))
+                    using (CryptoStream csDecode = LogDecode.OpenDecode(fsEncode))
                     {
                         // Data is copied in 32 KB chunks, so large logs aren't held in memory.
                         int count; byte[] buffer = new byte[32768];
@@ -35,6 +32,18 @@ namespace Tools
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// A stream of the decrypted bytes of the encrypted log in stEncode. Closing it closes stEncode.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static CryptoStream OpenDecode(Stream stEncode)
+        {
+            DESCryptoServiceProvider desSP = new DESCryptoServiceProvider();
+            desSP.Key = WebConfig.FileKey;
+            desSP.IV = WebConfig.FileIV;
+            return new CryptoStream(stEncode, desSP.CreateDecryptor(), CryptoStreamMode.Read);
         }
     }
 }

@@ -134,7 +134,7 @@ namespace Tools
                 // A file that an earlier run left for the same date is read back, so its lines stay.
                 if (File.Exists(strFile))
                 {
-                    using (CryptoStream csDecode = new CryptoStream(File.OpenRead(strFile), new DESCryptoServiceProvider().CreateDecryptor(WebConfig.FileKey, WebConfig.FileIV), CryptoStreamMode.Read))
+                    using (CryptoStream csDecode = LogDecode.OpenDecode(File.OpenRead(strFile)))
                     {
                         sbWritten.Append(new StreamReader(csDecode, Encoding.UTF8).ReadToEnd());
                     }
